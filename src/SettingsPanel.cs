@@ -47,10 +47,10 @@ public class SettingsPanel : MenuPanelBase
         // handlers.
         m_maxVolume = 10;
         // Removes the "Settings_" prefix from the string, so "Settings_X" is shown as "X".
-        MasterVolumeTitleText.text = MenuStrings.MasterVolume.Replace("Settings_", "");
-        SFXVolumeTitleText.text = MenuStrings.SFXVolume.Replace("Settings_", "");
-        MenuVolumeTitleText.text = MenuStrings.MenuMusicVolume.Replace("Settings_", "");
-        IngameVolumeTitleText.text = MenuStrings.IngameMusicVolume.Replace("Settings_", "");
+        MasterVolumeTitleText.text = GameSettings.MasterVolumeIdentifier.Replace("Settings_", "");
+        SFXVolumeTitleText.text = GameSettings.SFXVolumeIdentifier.Replace("Settings_", "");
+        MenuVolumeTitleText.text = GameSettings.MenuMusicVolumeIdentifier.Replace("Settings_", "");
+        IngameVolumeTitleText.text = GameSettings.IngameMusicVolumeIdentifier.Replace("Settings_", "");
         MasterVolumeUp.onClick.AddListener(OnMasterUpClicked);
         MasterVolumeDown.onClick.AddListener(OnMasterDownClicked);
         SFXVolumeUp.onClick.AddListener(OnSFXUpClicked);

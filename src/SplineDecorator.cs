@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SplineDecorator : MonoBehaviour
 {
-    public BezierSpline spline;
+    public BezierCurve spline;
     public int steps;
     public Transform[] items;
 

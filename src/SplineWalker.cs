@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SplineWalker : MonoBehaviour
 {
-    public BezierSpline spline;
+    public BezierCurve spline;
     public float duration;
     public bool lookForward;
     public SplineWalkerMode mode;

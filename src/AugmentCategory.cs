@@ -1,0 +1,7 @@
+public enum AugmentCategory
+{
+    Offensive,
+    Defensive,
+    Agility,
+    Support
+}

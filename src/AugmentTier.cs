@@ -1,0 +1,7 @@
+public enum AugmentTier
+{
+    Default,
+    Tier1,
+    Tier2,
+    Tier3
+}

@@ -1,0 +1,5 @@
+public enum GameEnding
+{
+    Win,
+    Lose
+}

@@ -1,0 +1,13 @@
+public enum MenuState
+{
+    None,
+    Main,
+    Start,
+    Highscore,
+    Credits,
+    Augments,
+    Settings,
+    Transition,
+    EndWin,
+    EndLose
+}
