@@ -60,7 +60,8 @@ public class AudioSystem : MonoBehaviour
     
     public void PlaySFX()
     {
-        Debug.Log("play sfx");
+        m_audioSources[(int)AudioMixerGroup.SFX].clip = m_audio.m_sfx[UnityEngine.Random.Range(0, m_audio.m_sfx.Length)];
+        m_audioSources[(int)AudioMixerGroup.SFX].Play();
     }
 
     public void PlayMenuMusic()
