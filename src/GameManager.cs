@@ -55,6 +55,7 @@ public class GameManager : MonoBehaviour
         // A fresh player is made each wave, since FinishedWave destroys the old one.
         GameObject player = Instantiate(PlayerPrefab, transform);
         Player = player.transform.GetComponent<PlayerShip>();
+        AimingMid = player.transform;
         Player.SetupShip(augments);
         // The listener goes away with the player object.
         Player.OnDie.AddListener(GameOver);

@@ -326,11 +326,12 @@ public static class GameScene
             bossSpawner
         });
 
+        // An enemy zone destroys any collider that enters it, so it touches no other zone.
         Transform zones = Make("Zones", game);
         MakeZone<DeathZone>("TopZone", zones, 0, 140, 400, 110, EnemyType.Player);
         MakeZone<DeathZone>("BottomZone", zones, 0, -120, 400, 100, EnemyType.Player);
-        MakeZone<DeathZone>("LeftZone", zones, -150, 0, 100, 400, EnemyType.Player);
-        MakeZone<ForceField>("ForceField", zones, 150, 0, 100, 400, EnemyType.Player);
+        MakeZone<DeathZone>("LeftZone", zones, -150, 15, 100, 370, EnemyType.Player);
+        MakeZone<ForceField>("ForceField", zones, 150, 15, 100, 370, EnemyType.Player);
         MakeZone<DeathZone>("EnemyZone", zones, 0, -190, 400, 30, EnemyType.Enemy);
     }
 

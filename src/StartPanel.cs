@@ -22,6 +22,8 @@ public class StartPanel : MenuPanelBase
         // The panels are hidden first, then the game starts, then the menu music is swapped for
         // in-game music.
         OnChangePanel.Invoke(MenuState.None);
+        // A run from the title panel starts at the first wave.
+        GameManager.Instance.WaveCounter = 0;
         GameManager.Instance.StartGame(StartingAugments);
         AudioSystem.StopMenuMusic();
         AudioSystem.PlayIngameMusic();

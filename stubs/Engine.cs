@@ -270,8 +270,9 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The active objects that hold a component of the given type.</summary>
-        public static IEnumerable<T> FindAll<T>() => m_objects.Where(o => !o.m_destroyed && o.activeInHierarchy).SelectMany(o => o.m_components.OfType<T>());
+        /// <summary>The components of the given type on active objects, or on all objects.</summary>
+        public static IEnumerable<T> FindAll<T>(bool includeInactive = false)
+            => m_objects.Where(o => !o.m_destroyed && (includeInactive || o.activeInHierarchy)).SelectMany(o => o.m_components.OfType<T>());
     }
 
     public static class Time
