@@ -170,7 +170,6 @@ namespace UnityEngine
             EngineLoop.m_objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => m_activeSelf;
         public bool activeInHierarchy => m_activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
