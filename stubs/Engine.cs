@@ -31,11 +31,7 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears time, input and PlayerPrefs, as a fresh start would.</summary>
         public static void Reset()
         {
-            foreach (GameObject gameObject in m_objects)
-            {
-                gameObject.m_destroyed = true;
-                gameObject.m_components.ForEach(component => component.m_destroyed = true);
-            }
+            m_objects.ForEach(MarkDestroyed);
             m_objects = new List<GameObject>();
             m_destroyQueue = new List<GameObject>();
             m_invokes = new List<(MonoBehaviour, string, float)>();
@@ -131,11 +127,7 @@ namespace UnityEngine
             }
         }
 
-        private static List<T> Running<T>() where T : Behaviour
-        {
-            return m_objects.Where(o => !o.m_destroyed && o.activeInHierarchy)
-                .SelectMany(o => o.m_components.OfType<T>()).Where(c => c.enabled).ToList();
-        }
+        private static List<T> Running<T>() where T : Behaviour => FindAll<T>().Where(c => c.enabled).ToList();
 
         private static void SendAll(string message)
         {
@@ -164,7 +156,7 @@ namespace UnityEngine
                 }
             }
             SendAll("FixedUpdate");
-            foreach (Rigidbody body in m_objects.Where(o => o.activeInHierarchy).SelectMany(o => o.m_components.OfType<Rigidbody>()))
+            foreach (Rigidbody body in FindAll<Rigidbody>())
             {
                 body.transform.position += body.velocity * Time.fixedDeltaTime;
             }
