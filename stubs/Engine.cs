@@ -28,7 +28,7 @@ namespace UnityEngine
         private static HashSet<(BoxCollider, BoxCollider)> m_touching = new HashSet<(BoxCollider, BoxCollider)>();
         private static readonly Dictionary<(Type, string), MethodInfo> m_methods = new Dictionary<(Type, string), MethodInfo>();
 
-        /// <summary>Destroys every object and clears time, input and PlayerPrefs, as a fresh start would.</summary>
+        /// <summary>Destroys every object and clears time, input and PlayerPrefs, as a fresh start would; Random starts from a fixed seed, so the same calls draw the same values.</summary>
         public static void Reset()
         {
             m_objects.ForEach(MarkDestroyed);
@@ -38,6 +38,7 @@ namespace UnityEngine
             m_coroutines = new List<Coroutine>();
             m_touching = new HashSet<(BoxCollider, BoxCollider)>();
             Time.time = 0;
+            Random.m_random = new System.Random(1);
             InputSystem.InputAction.m_values.Clear();
             PlayerPrefs.m_values = null;
             Application.m_isQuitting = false;
