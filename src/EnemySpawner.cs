@@ -113,5 +113,6 @@ public class EnemySpawner : MonoBehaviour
     public void StopWorking()
     {
         m_isWorking = false;
+        StopAllCoroutines();
     }
 }

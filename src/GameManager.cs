@@ -69,6 +69,11 @@ public class GameManager : MonoBehaviour
     private void GameOver()
     {
         m_isGameRunning = false;
+        BossUI.SetActive(false);
+        for (int i = 0; i < Spawners.Length; i++)
+        {
+            Spawners[i].StopWorking();
+        }
         MenuLogic.Instance.SwitchToState(MenuState.EndLose);
         // PlayMenuMusic also cancels the in-game re-schedule through CancelInvoke.
         AudioSystem.StopIngameMusic();

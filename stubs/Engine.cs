@@ -24,7 +24,7 @@ namespace UnityEngine
         internal static List<GameObject> m_objects = new List<GameObject>();
         internal static List<GameObject> m_destroyQueue = new List<GameObject>();
         internal static List<(MonoBehaviour target, string method, float time)> m_invokes = new List<(MonoBehaviour, string, float)>();
-        private static List<Coroutine> m_coroutines = new List<Coroutine>();
+        internal static List<Coroutine> m_coroutines = new List<Coroutine>();
         private static HashSet<(BoxCollider, BoxCollider)> m_touching = new HashSet<(BoxCollider, BoxCollider)>();
         private static readonly Dictionary<(Type, string), MethodInfo> m_methods = new Dictionary<(Type, string), MethodInfo>();
 

@@ -271,6 +271,11 @@ namespace UnityEngine
         {
             EngineLoop.Step(new EngineLoop.Coroutine { Owner = this, Routine = routine });
         }
+
+        public void StopAllCoroutines()
+        {
+            EngineLoop.m_coroutines.RemoveAll(coroutine => coroutine.Owner == this);
+        }
     }
 
     public enum Space

@@ -65,8 +65,11 @@ public class RunTests : SceneTest
     [Fact]
     public void SpawnersKeepTheirDelayIntervalAndMaximum()
     {
+        int scouts = 0;
+        EngineLoop.FindAll<EnemySpawner>().Single(spawner => spawner.name == "CenterSpawner").OnSpawn.AddListener(() => scouts++);
+        int Scouts() => scouts;
         Play();
-        int Scouts() => Enemies().Count(name => name == "Scout(Clone)");
+        InputAction.Press("Shoot", new Vector2(1, 0));
         EngineLoop.Wait(0.9f);
         Assert.Equal(0, Scouts());
         EngineLoop.Wait(0.3f);
@@ -111,8 +114,33 @@ public class RunTests : SceneTest
         Assert.All(shots, shot => Assert.False(shot));
 
         Play();
-        EngineLoop.Wait(65);
-        Assert.Equal(new[] { "Boss(Clone)" }, Enemies());
+        EngineLoop.Wait(12);
+        Assert.Contains("text Title: EndLose", Screen());
+        Assert.NotEmpty(Enemies());
+        EngineLoop.Wait(53);
+        Assert.Empty(Enemies());
+    }
+
+    [Fact]
+    public void ALostRunStopsTheSpawnersAndHidesTheBossBar()
+    {
+        Play();
+        EngineLoop.Wait(25);
+        Assert.Contains("text Title: EndLose", Screen());
+        Assert.DoesNotContain("Boss(Clone)", Enemies());
+        Assert.DoesNotContain("BossHPBar", Screen());
+        EngineLoop.Click("Back");
+        Play();
+        InputAction.Press("Shoot", new Vector2(1, 0));
+        EngineLoop.Wait(19);
+        Assert.DoesNotContain("Boss(Clone)", Enemies());
+        EngineLoop.Wait(1.5f);
+        Assert.Contains("Boss(Clone)", Enemies());
+        InputAction.Press("Shoot", new Vector2(0, 0));
+        EngineLoop.Wait(60);
+        Assert.Contains("text Title: EndLose", Screen());
+        Assert.Contains("Boss(Clone)", Enemies());
+        Assert.DoesNotContain("BossHPBar", Screen());
     }
 
     [Fact]
