@@ -165,16 +165,15 @@ namespace UnityEngine
             SendAll("Update");
             foreach (Coroutine coroutine in m_coroutines.ToList())
             {
-                if (coroutine.ResumeTime <= Time.time)
+                // A coroutine stopped earlier in this frame is no longer in the list.
+                if (coroutine.ResumeTime <= Time.time && m_coroutines.Remove(coroutine))
                 {
-                    m_coroutines.Remove(coroutine);
                     Step(coroutine);
                 }
             }
             foreach (var invoke in m_invokes.Where(i => i.time <= Time.time).ToList())
             {
-                m_invokes.Remove(invoke);
-                if (!invoke.target.m_destroyed)
+                if (m_invokes.Remove(invoke) && !invoke.target.m_destroyed)
                 {
                     Send(invoke.target, invoke.method);
                 }
