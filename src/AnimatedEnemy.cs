@@ -15,7 +15,7 @@ public class AnimatedEnemy : Enemy
         if (!m_isFinished)
         {
             // Approach First Waypoint
-            if (Vector3.Distance(transform.localPosition, m_waypoints[m_actualWaypointIndex + 1]) < 0.1)
+            if (Vector3.Distance(transform.position, m_waypoints[m_actualWaypointIndex + 1]) < 0.1)
             {
                 m_actualWaypointIndex++;
                 // Ends on the last waypoint; the list needs at least two points.
@@ -35,7 +35,7 @@ public class AnimatedEnemy : Enemy
             }
 
             // Worked: Speed 10 at a 0.02 s step moves 0.2 units.
-            Vector3 position = transform.localPosition + transform.forward * Speed * Time.fixedDeltaTime;
+            Vector3 position = transform.position + transform.forward * Speed * Time.fixedDeltaTime;
             transform.position = position;
         }
     }

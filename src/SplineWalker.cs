@@ -47,7 +47,7 @@ public class SplineWalker : MonoBehaviour
         }
 
         Vector3 position = spline.GetPoint(progress);
-        transform.localPosition = position;
+        transform.position = position;
         if (lookForward)
         {
             transform.LookAt(position + spline.GetDirection(progress));
