@@ -17,10 +17,10 @@ public class SpaceEnvironment : MonoBehaviour
         float distanceMoved = Time.deltaTime * RotationSpeed;
         m_distance += distanceMoved;
 
-        // The leftover after 205 is kept. Worked: 206 leaves 1 and one quadrant is recycled.
-        if (m_distance >= 205f) // Dublicate Generated Planes everytime it reaches a new Plane Position
+        // The leftover after 204.8 is kept. Worked: 205.8 leaves 1 and one quadrant is recycled.
+        if (m_distance >= 204.8f) // Dublicate Generated Planes everytime it reaches a new Plane Position
         {
-            m_distance %= 205f;
+            m_distance %= 204.8f;
             SpacePlane.SwitchQuadrant();
         }
 
