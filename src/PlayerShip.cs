@@ -493,8 +493,8 @@ public class PlayerShip : MonoBehaviour
     /// <param name="damage"></param>
     public void Hit(int damage)
     {
-        // Damage taken during a dash is ignored entirely.
-        if (!m_isInvulnerable)
+        // Damage taken during a dash, or after the ship has died, is ignored entirely.
+        if (!m_isInvulnerable && m_hitpoints >= 1)
         {
             if (m_internalshieldValue > 0)
             {
@@ -511,10 +511,10 @@ public class PlayerShip : MonoBehaviour
                     }
                     m_hitpoints -= backupDamage;
                     m_internalshieldValue = 0;
-                    if(ShieldRepresentation.activeSelf)
-                    {
-                        ShieldRepresentation.SetActive(false);
-                    }
+                }
+                if (m_internalshieldValue <= 0 && ShieldRepresentation.activeSelf)
+                {
+                    ShieldRepresentation.SetActive(false);
                 }
                 // Any hit that lands on the shield restarts regeneration.
                 m_isForcefieldRegenerating = true;
