@@ -14,8 +14,8 @@ public class BossHPBar : MonoBehaviour
 
     private void Update()
     {
-        // The float casts keep the fill fractional, e.g. 30 of 120 HP gives 0.25.
-        HPBar.fillAmount = (float) BossHP.HP / (float) BossHP.MaxHP;
+        // The float cast keeps the fill fractional, e.g. 30 of 120 HP gives 0.25.
+        HPBar.fillAmount = (float) BossHP.HP / BossHP.MaxHP;
 
         // This is checked every frame while the bar is active.
         if (BossHP.HP <= 0)
