@@ -13,25 +13,18 @@ public class Path : MonoBehaviour
     {
         // IterationSteps segments need IterationSteps + 1 samples: t = 0, 0.05, ..., 1.
         Waypoints = new Vector3[IterationSteps + 1];
-        CalculateLength(m_actualCurve, IterationSteps);
+        CalculateWaypoints(m_actualCurve, IterationSteps);
     }
 
-    private void CalculateLength(BezierCurve curve, float iterations)
+    private void CalculateWaypoints(BezierCurve curve, float iterations)
     {
         // With no curve, Waypoints stays all zero vectors.
         if (curve != null)
         {
-            Vector3 p0 = curve.GetPoint(0f);
-            Vector3 p1 = curve.GetPoint(0f);
-            
             float t = 1f / iterations;
             for (int i = 0; i < iterations + 1; i++)
             {
-                float t2 = i * t;
-                p0 = curve.GetPoint(t2);
-                Waypoints[i] = p0;
-
-                p1 = p0;
+                Waypoints[i] = curve.GetPoint(i * t);
             }
         }
     }
