@@ -49,7 +49,7 @@ public class AudioSystem : MonoBehaviour
     private int MapAudioSettings(int settingsValue)
     {
         // Worked: 10 gives 0, 7 gives -3, 1 gives -9; 0 gives MinVolume.
-        return (settingsValue > 0) ? (10 - settingsValue) * -1 : MinVolume;
+        return (settingsValue > 0) ? (SettingsSO.MasterRange - settingsValue) * -1 : MinVolume;
     }
 
     private void SetMixerVolume(float volume, string mixer)

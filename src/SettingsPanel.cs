@@ -45,7 +45,7 @@ public class SettingsPanel : MenuPanelBase
         SaveButton.onClick.AddListener(OnBackClicked);
         // Upper bound shared by all four volumes; the lower bound is a fixed 0 in the down
         // handlers.
-        m_maxVolume = 10;
+        m_maxVolume = SettingsSO.MasterRange;
         // Removes the "Settings_" prefix from the string, so "Settings_X" is shown as "X".
         MasterVolumeTitleText.text = GameSettings.MasterVolumeIdentifier.Replace("Settings_", "");
         SFXVolumeTitleText.text = GameSettings.SFXVolumeIdentifier.Replace("Settings_", "");
